@@ -677,7 +677,7 @@ public class CardTreasureHuntPanel : ComponentBase
         IsShowPreviewPanel = true;
         MessageBoxLogic.OpenOKCancelBox(
             StrDictionary.GetClientDictionaryString(171036, shopItem.PayGold, 1),
-            null, OkCallBack1, null, 1,
+            null, OkCallBack1, CancaleBtnOnClick, 1,
             null,
             NGUIText.Alignment.Center, -1, -1,
             StrDictionary.GetClientDictionaryString(1990001),
