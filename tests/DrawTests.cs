@@ -130,13 +130,18 @@ public class DrawTests
     }
 
     [Fact]
-    public void CancellingAPaidDrawLeavesTheStripsPressCheckWorking()
+    public void APaidDrawsBoxDrawsOnOkAndItsCancelLeavesTheStripsPressCheckWorking()
     {
         Boot("Tokens=3");
         Host.Click("DrawEightButton");
         Assert.Equal("Spend 100 bind money for 5 missing tokens?", Host.Text("Text"));
         Host.Click("CancelButton");
         AssertTheStripPausesOnAPress();
+        Host.Click("DrawEightButton");
+        Host.Click("OKButton");
+        Host.Seconds(1.6f);
+        Assert.Equal(10, Assert.Single(m_Results).Count);
+        Assert.Equal(4900, BindMoney);
 
         Boot("Tokens=0");
         Host.Click("DrawOneButton");
