@@ -68,8 +68,7 @@ public static class EnvUtils
 {
     public static bool IsUnity_Editor()
     {
-        RuntimePlatform p = Application.platform;
-        return p == RuntimePlatform.OSXEditor || p == RuntimePlatform.WindowsEditor || p == RuntimePlatform.LinuxEditor;
+        return Application.isEditor;
     }
 
     public static bool IsUNITY_STANDALONE()
