@@ -82,10 +82,10 @@ public class GameServer
             Debug.LogWarning("GameServer: bulk draws are off");
             return;
         }
-        int token = TokenId;
+        Tab_CardXunBaoBase baseRow = DataInstance<Tab_CardXunBaoBase>.Instance.GetDataById(1);
+        int token = baseRow.NeedItemId;
         int bind = (int) MONEYTYPE.MONEYTYPE_BindMoney;
         int taken = Math.Min(m_Items[token], need);
-        Tab_CardXunBaoBase baseRow = DataInstance<Tab_CardXunBaoBase>.Instance.GetDataById(1);
         int cost = (need - taken) * DataInstance<Tab_ShopItem>.Instance.GetDataById(baseRow.ShopItemId).PayGold;
         if (m_Money[bind] < cost)
         {
