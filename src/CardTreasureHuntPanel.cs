@@ -423,7 +423,7 @@ public class CardTreasureHuntPanel : ComponentBase
         }
 
         // Still negative after adding Count, so realIndex was below -Count. The index is mirrored
-        // back into range. For example, -23 gives -13, then 13, then 3, then 6.
+        // back into range. For example, -23 gives -13, then 13, then 3, then 7.
         if (index < 0)
         {
             index *= -1;
@@ -432,7 +432,7 @@ public class CardTreasureHuntPanel : ComponentBase
                 index %= showDataList.Count;
             }
 
-            index = showDataList.Count - index - 1;
+            index = (showDataList.Count - index) % showDataList.Count;
         }
         else if (index >= (showDataList.Count - 1))
         {
@@ -571,6 +571,7 @@ public class CardTreasureHuntPanel : ComponentBase
         IsClickBuy = false;
         IsAlreadyBuy = false;
         IsTwoClickBuy = false;
+        isSetBtn = false;
         Speed = 1;
 
         m_ResultPanel.SetActive(false);
@@ -583,28 +584,34 @@ public class CardTreasureHuntPanel : ComponentBase
 
     void TenAgainBtnClick()
     {
-        GameManager.gameManager.SoundManager.PlaySoundEffect(22021, 1.0f);
-        IsClickBuy = false;
+        if (IsClickBuy)
+        {
+            return;
+        }
+
         IsAlreadyBuy = false;
         IsTwoClickBuy = false;
-        // Speed is set to 0 because the result panel is already up. SendXunBaoMessAge sets it back
-        // to 1.
+        // Speed is set to 0 because the result panel is already up. The draw button's own checks
+        // and charge-up follow, as for a first draw.
         Speed = 0;
 
         m_LuckyDrawingMask.SetActive(false);
-        SendXunBaoMessAge(TreasureHuntEnum.TenTreaHunt);
+        TreasureBtn2();
         return;
     }
     void FiftyAgainBtnClick()
     {
-        GameManager.gameManager.SoundManager.PlaySoundEffect(22021, 1.0f);
-        IsClickBuy = false;
+        if (IsClickBuy)
+        {
+            return;
+        }
+
         IsAlreadyBuy = false;
         IsTwoClickBuy = false;
         Speed = 0;
 
         m_LuckyDrawingMask.SetActive(false);
-        SendXunBaoMessAge(TreasureHuntEnum.FiftyTreaHunt);
+        TreasureFiftyBtn();
         return;
     }
 

@@ -206,7 +206,7 @@ public class DrawTests
         Assert.Equal(9, Host.Tokens);
 
         Host.Click("TenAgainButton");
-        Host.Frames(1);
+        Host.Seconds(1.6f);
         Assert.Equal(10, m_Results[2].Count);
         Assert.Equal(1, Host.Tokens);
         Host.Click("OkButton");
@@ -214,15 +214,18 @@ public class DrawTests
         Assert.Null(Host.Find("LuckyDrawingMask"));
         Assert.NotNull(Host.Find("ShowRoot"));
 
-        // The bulk result shows the large group, whose buttons draw again without the charge-up.
+        // The bulk result shows the large group, whose buttons draw again as the draw buttons do:
+        // short of tokens, they ask first.
         Host.Click("FiftyDrawButton");
         Host.Click("OKButton");
         Host.Seconds(1.6f);
         Host.Click("FiftyAgainButton");
-        Host.Frames(1);
+        Host.Click("OKButton");
+        Host.Seconds(1.6f);
         Assert.Equal(60, m_Results[4].Count);
         Host.Click("LargeTenAgainButton");
-        Host.Frames(1);
+        Host.Click("OKButton");
+        Host.Seconds(1.6f);
         Assert.Equal(10, m_Results[5].Count);
         Assert.Equal(5000 - 47 * 20 - 48 * 20 - 8 * 20, BindMoney);
         Host.Click("OkButton");
