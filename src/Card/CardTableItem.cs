@@ -4,11 +4,8 @@ using UnityEngine;
 // A card view: its name, quality, count and treasure-hunt background.
 public class CardTableItem : ComponentBase
 {
-    private ListCardInfo m_Info;
-
     public void Init(ListCardInfo info, bool bTreasureHunt)
     {
-        m_Info = info;
         transform.Find("NameLabel").GetComponent<UILabel>().text =
             DataInstance<Tab_CardBase>.Instance.GetDataById(info.Id).Name;
         transform.Find("QualitySprite").GetComponent<UISprite>().spriteName = info.Quanlity.ToString();
