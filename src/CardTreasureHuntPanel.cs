@@ -21,7 +21,7 @@ public class CardTreasureHuntPanel : ComponentBase
     /// draw and 0 freezes while results show.
     /// </summary>
     private float Speed = 1;
-    private bool IsDraging = false;
+    private bool IsDragging = false;
     private bool IsResetTime = false;
     private bool IsShowPreviewPanel = false;
     private float BeginTime = 0;
@@ -33,7 +33,7 @@ public class CardTreasureHuntPanel : ComponentBase
     private int index;
     private int LastSecond = -1;
     /// <summary>
-    /// Set while a draw is pending. It blocks repeat draw clicks until SendXunBaoMessAge clears it.
+    /// Set while a draw is pending. It blocks repeat draw clicks until SendXunBaoMessage clears it.
     /// </summary>
     private bool IsClickBuy = false; //是否点击购买
     /// <summary>
@@ -72,8 +72,8 @@ public class CardTreasureHuntPanel : ComponentBase
     private UIScrollView m_MainScrollView;
     private UIWrapContent m_UIWrapContent;
     private UIPanel m_MainScrollViewPanel;
-    private UIGrid m_PreviewGird01;
-    private UIGrid m_PreviewGird02;
+    private UIGrid m_PreviewGrid01;
+    private UIGrid m_PreviewGrid02;
     private UIScrollView m_PreviewScrollView;
     private UISprite m_PreviewTitle01;
     private UISprite m_PreviewTitle02;
@@ -142,9 +142,9 @@ public class CardTreasureHuntPanel : ComponentBase
         m_UIWrapContent = attrList.m_lstGameObj[2].GetComponent<UIWrapContent>();
         m_PreviewPanel = attrList.m_lstGameObj[3];
         m_SquareItemBigPrefab = attrList.m_lstGameObj[4];
-        m_PreviewGird01 = attrList.m_lstGameObj[5].GetComponent<UIGrid>();
+        m_PreviewGrid01 = attrList.m_lstGameObj[5].GetComponent<UIGrid>();
         m_PreviewScrollView = attrList.m_lstGameObj[6].GetComponent<UIScrollView>();
-        m_PreviewGird02 = attrList.m_lstGameObj[7].GetComponent<UIGrid>();
+        m_PreviewGrid02 = attrList.m_lstGameObj[7].GetComponent<UIGrid>();
 
 
         m_ResultPanel = attrList.m_lstGameObj[8];
@@ -226,8 +226,8 @@ public class CardTreasureHuntPanel : ComponentBase
     /// </summary>
     public override void Update()
     {
-        CheckToDraging();
-        if (IsDraging == false)
+        CheckToDragging();
+        if (IsDragging == false)
         {
             BeginTime = BeginTime + Time.deltaTime;
             if (BeginTime > 0.5)
@@ -318,7 +318,7 @@ public class CardTreasureHuntPanel : ComponentBase
         {
             if (dataList[i].CardType == (int) CardGameData.eCardType.Limb)
             {
-                GameObject itemObj = NGUITools.AddChild(m_PreviewGird01.gameObject, m_SquareItemBigPrefab, false);
+                GameObject itemObj = NGUITools.AddChild(m_PreviewGrid01.gameObject, m_SquareItemBigPrefab, false);
                 {
                     UIItemCtrl itemCtrl = CheckAndAddComp<UIItemCtrl>(itemObj, true);
                     CItem item = itemCtrl.Item ?? new CItem();
@@ -333,22 +333,22 @@ public class CardTreasureHuntPanel : ComponentBase
         }
 
         // Rows of 5, rounded up. For example, 12 items give 3 rows and a 279-high background.
-        var item01Number = m_PreviewGird01.transform.childCount % 5 == 0
-            ? m_PreviewGird01.transform.childCount / 5
-            : m_PreviewGird01.transform.childCount / 5 + 1;
+        var item01Number = m_PreviewGrid01.transform.childCount % 5 == 0
+            ? m_PreviewGrid01.transform.childCount / 5
+            : m_PreviewGrid01.transform.childCount / 5 + 1;
         m_ItemBg1.height = item01Number * 93;
         // The second title sits below the first grid: 100 per row plus a 30 gap. The second grid
         // starts 80 below that title.
         m_PreviewTitle02.transform.localPosition =
             new Vector3(0, m_PreviewTitle01.transform.localPosition.y - item01Number * 100 - 30, 0);
-        m_PreviewGird02.transform.localPosition = new Vector3(m_PreviewGird01.transform.localPosition.x,
+        m_PreviewGrid02.transform.localPosition = new Vector3(m_PreviewGrid01.transform.localPosition.x,
             m_PreviewTitle02.transform.localPosition.y - 80, 0);
 
         for (int i = 0; i < dataList.Count; i++)
         {
             if (dataList[i].CardType == (int) CardGameData.eCardType.Fish)
             {
-                GameObject itemObj = NGUITools.AddChild(m_PreviewGird02.gameObject, m_SquareItemBigPrefab, false);
+                GameObject itemObj = NGUITools.AddChild(m_PreviewGrid02.gameObject, m_SquareItemBigPrefab, false);
                 {
                     UIItemCtrl itemCtrl = CheckAndAddComp<UIItemCtrl>(itemObj, true);
                     CItem item = itemCtrl.Item ?? new CItem();
@@ -362,9 +362,9 @@ public class CardTreasureHuntPanel : ComponentBase
             }
         }
 
-        var item02Number = m_PreviewGird02.transform.childCount % 5 == 0
-            ? m_PreviewGird02.transform.childCount / 5
-            : m_PreviewGird02.transform.childCount / 5 + 1;
+        var item02Number = m_PreviewGrid02.transform.childCount % 5 == 0
+            ? m_PreviewGrid02.transform.childCount / 5
+            : m_PreviewGrid02.transform.childCount / 5 + 1;
         m_ItemBg2.height = item02Number * 90;
     }
 
@@ -555,7 +555,7 @@ public class CardTreasureHuntPanel : ComponentBase
     {
         GameManager.gameManager.SoundManager.PlaySoundEffect(22021, 1.0f);
         IsShowPreviewPanel = true;
-        if (m_PreviewGird01.transform.childCount == 0)
+        if (m_PreviewGrid01.transform.childCount == 0)
         {
             InitPreviewPanel();
         }
@@ -578,7 +578,7 @@ public class CardTreasureHuntPanel : ComponentBase
         m_ShowRoot.SetActive(true);
         m_LuckyDrawingMask.SetActive(false);
         // The repeat single draw skips the token check and goes straight to the bind-money check.
-        AginTreasureBtn1();
+        AgainTreasureBtn1();
         return;
     }
 
@@ -684,14 +684,14 @@ public class CardTreasureHuntPanel : ComponentBase
         IsShowPreviewPanel = true;
         MessageBoxLogic.OpenOKCancelBox(
             StrDictionary.GetClientDictionaryString(171036, shopItem.PayGold, 1),
-            null, OkCallBack1, CancaleBtnOnClick, 1,
+            null, OkCallBack1, CancelBtnOnClick, 1,
             null,
             NGUIText.Alignment.Center, -1, -1,
             StrDictionary.GetClientDictionaryString(1990001),
             StrDictionary.GetClientDictionaryString(1990002));
     }
 
-    void AginTreasureBtn1()
+    void AgainTreasureBtn1()
     {
         GameManager.gameManager.SoundManager.PlaySoundEffect(22021, 1.0f);
         if (IsClickBuy)
@@ -775,14 +775,14 @@ public class CardTreasureHuntPanel : ComponentBase
         // 金币不足
         MessageBoxLogic.OpenOKCancelBox(
             StrDictionary.GetClientDictionaryString(171036, needMoney, needItemCount),
-            null, OkCallBack2, CancaleBtnOnClick, needMoney,
+            null, OkCallBack2, CancelBtnOnClick, needMoney,
             null,
             NGUIText.Alignment.Center, -1, -1,
             StrDictionary.GetClientDictionaryString(1990001),
             StrDictionary.GetClientDictionaryString(1990002));
     }
 
-    void CancaleBtnOnClick(object param)
+    void CancelBtnOnClick(object param)
     {
         IsShowPreviewPanel = false;
     }
@@ -834,8 +834,8 @@ public class CardTreasureHuntPanel : ComponentBase
 
         // Must use the same 80% rule as UpdateNeedItemInformation so the shown price matches the
         // charged price.
-        int fiftNeedCount = (int) (m_MoreTimes * 0.8f);
-        if (GameManager.gameManager.PlayerDataPool.BackPack.GetItemCountByDataId(cardXunBaoBase.NeedItemId) >= fiftNeedCount)
+        int fiftyNeedCount = (int) (m_MoreTimes * 0.8f);
+        if (GameManager.gameManager.PlayerDataPool.BackPack.GetItemCountByDataId(cardXunBaoBase.NeedItemId) >= fiftyNeedCount)
         {
             IsClickBuy = true;
             runCoroutine = StartCoroutineManager.inst.ProcessFun(DelaySendTreasure(TreasureHuntEnum.FiftyTreaHunt));
@@ -844,13 +844,13 @@ public class CardTreasureHuntPanel : ComponentBase
 
         // 低保的逻辑
         IsShowPreviewPanel = true;
-        int needItemCount = fiftNeedCount - GameManager.gameManager.PlayerDataPool.BackPack
+        int needItemCount = fiftyNeedCount - GameManager.gameManager.PlayerDataPool.BackPack
             .GetItemCountByDataId(cardXunBaoBase.NeedItemId);
         int needMoney = needItemCount * shopItem.PayGold;
         // 金币不足
         MessageBoxLogic.OpenOKCancelBox(
             StrDictionary.GetClientDictionaryString(171036, needMoney, needItemCount),
-            null, OkCallBack3, CancaleBtnOnClick, needMoney,
+            null, OkCallBack3, CancelBtnOnClick, needMoney,
             null,
             NGUIText.Alignment.Center, -1, -1,
             StrDictionary.GetClientDictionaryString(1990001),
@@ -873,7 +873,7 @@ public class CardTreasureHuntPanel : ComponentBase
 
     /// <summary>
     /// Plays the charge-up for 1.5 s with the strip spinning at Speed 25, then sends the request. A
-    /// tap during the wait sends the request early from CheckToDraging and stops this coroutine.
+    /// tap during the wait sends the request early from CheckToDragging and stops this coroutine.
     /// </summary>
     IEnumerator DelaySendTreasure(TreasureHuntEnum type)
     {
@@ -898,7 +898,7 @@ public class CardTreasureHuntPanel : ComponentBase
         // The skip path has already sent the request, so it is not sent again here.
         if (!IsTwoClickBuy)
         {
-            SendXunBaoMessAge(type);
+            SendXunBaoMessage(type);
         }
     }
 
@@ -911,7 +911,7 @@ public class CardTreasureHuntPanel : ComponentBase
     /// Clears the pending flag and restores idle scroll speed before the request goes out, so the
     /// result arrives with buttons re-armed.
     /// </summary>
-    void SendXunBaoMessAge(TreasureHuntEnum type)
+    void SendXunBaoMessage(TreasureHuntEnum type)
     {
         IsClickBuy = false;
         Speed = 1;
@@ -924,7 +924,7 @@ public class CardTreasureHuntPanel : ComponentBase
     /// The first press while a draw is pending skips the animation. After that, a press on a card
     /// or the container pauses auto-scroll.
     /// </summary>
-    void CheckToDraging()
+    void CheckToDragging()
     {
         if (EnvUtils.IsUnity_Editor() || EnvUtils.IsUNITY_STANDALONE()) //不是手机
         {
@@ -948,7 +948,7 @@ public class CardTreasureHuntPanel : ComponentBase
 
                     // BuyType was stored by DelaySendTreasure, so the skipped draw sends the same
                     // type.
-                    SendXunBaoMessAge((TreasureHuntEnum) BuyType);
+                    SendXunBaoMessage((TreasureHuntEnum) BuyType);
                     if (runCoroutine != null)
                     {
                         StartCoroutineManager.inst.StopCor(runCoroutine);
@@ -968,7 +968,7 @@ public class CardTreasureHuntPanel : ComponentBase
                     if (rayCastHit[i].collider.gameObject.name.Contains("CardItem_") ||
                         rayCastHit[i].collider.gameObject.name == "Container")
                     {
-                        IsDraging = true;
+                        IsDragging = true;
                         BeginTime = 0;
                         IsResetTime = false;
                         break; //停下来别动了
@@ -977,7 +977,7 @@ public class CardTreasureHuntPanel : ComponentBase
             }
             else
             {
-                IsDraging = false;
+                IsDragging = false;
             }
         }
         else
@@ -998,7 +998,7 @@ public class CardTreasureHuntPanel : ComponentBase
                         GameObject.Destroy(TreasureEffect02.transform.GetChild(0).gameObject);
                     }
 
-                    SendXunBaoMessAge((TreasureHuntEnum) BuyType);
+                    SendXunBaoMessage((TreasureHuntEnum) BuyType);
                     if (runCoroutine != null)
                     {
                         StartCoroutineManager.inst.StopCor(runCoroutine);
@@ -1028,7 +1028,7 @@ public class CardTreasureHuntPanel : ComponentBase
                         if (rayCastHit[j].collider.gameObject.name.Contains("CardItem_") ||
                             rayCastHit[j].collider.gameObject.name.Contains("Container"))
                         {
-                            IsDraging = true;
+                            IsDragging = true;
                             BeginTime = 0;
                             IsResetTime = false;
                             break; //停下来别动了
@@ -1038,7 +1038,7 @@ public class CardTreasureHuntPanel : ComponentBase
             }
             else
             {
-                IsDraging = false;
+                IsDragging = false;
             }
         }
     }
