@@ -790,9 +790,9 @@ public class CardTreasureHuntPanel : ComponentBase
     void OkCallBack2(object param)
     {
         IsShowPreviewPanel = false;
-        var curBYuanbao = (int) param;
+        var needMoney = (int) param;
         if (GameManager.gameManager.PlayerDataPool.Money.GetMoneyByType((int) MONEYTYPE.MONEYTYPE_BindMoney) <
-            curBYuanbao)
+            needMoney)
         {
             MessageTipManager.ShowTips(3103); // 绑定铜钱不足
             return;
@@ -860,9 +860,9 @@ public class CardTreasureHuntPanel : ComponentBase
     void OkCallBack3(object param)
     {
         IsShowPreviewPanel = false;
-        var curBYuanbao = (int) param;
+        var needMoney = (int) param;
         if (GameManager.gameManager.PlayerDataPool.Money.GetMoneyByType((int) MONEYTYPE.MONEYTYPE_BindMoney) <
-            curBYuanbao)
+            needMoney)
         {
             MessageTipManager.ShowTips(3103); // 绑定铜钱不足
             return;
@@ -1181,18 +1181,18 @@ public class CardTreasureHuntPanel : ComponentBase
             if (goItem != null)
             {
                 goItem.SetActive(true);
-                Transform effect = null;
+                Transform resultCard = null;
                 GameObject itemObj = null;
                 // A slot with more than one child already holds a ResultCardItem from an earlier
                 // draw.
                 if (goItem.transform.childCount > 1)
                 {
-                    effect = goItem.transform.Find("ResultCardItem");
+                    resultCard = goItem.transform.Find("ResultCardItem");
                 }
 
-                if (effect != null)
+                if (resultCard != null)
                 {
-                    itemObj = effect.gameObject;
+                    itemObj = resultCard.gameObject;
                     itemObj.gameObject.SetActive(true);
                 }
                 else
