@@ -69,15 +69,17 @@ public class GameServer
         get { return DataInstance<Tab_CardXunBaoBase>.Instance.GetDataById(1).NeedItemId; }
     }
 
-    // Type: 1 one card for 1 token, 2 ten cards for 8, 3 the VIP bulk count for 80% of it.
+    // Type: one card for 1 token, ten cards for 8, or the VIP bulk count for 80% of it.
     // Missing tokens cost the token's shop price each in bind money.
     void Draw(int type, Queue<PacketBase> replies)
     {
         Tab_VIPLimit vip = DataInstance<Tab_VIPLimit>.Instance.GetDataById(m_VipLevel);
         int bulk = vip != null && vip.CardXunBaoTimes > 0 ? vip.CardXunBaoTimes : 50;
-        int count = type == 1 ? 1 : type == 2 ? 10 : bulk;
-        int need = type == 1 ? 1 : type == 2 ? 8 : (int) (bulk * 0.8f);
-        if (type == 3 && !m_FiftyOpen)
+        int count = type == (int) TreasureHuntEnum.OneTreaHunt ? 1
+            : type == (int) TreasureHuntEnum.TenTreaHunt ? 10 : bulk;
+        int need = type == (int) TreasureHuntEnum.OneTreaHunt ? 1
+            : type == (int) TreasureHuntEnum.TenTreaHunt ? 8 : (int) (bulk * 0.8f);
+        if (type == (int) TreasureHuntEnum.FiftyTreaHunt && !m_FiftyOpen)
         {
             Debug.LogWarning("GameServer: bulk draws are off");
             return;
